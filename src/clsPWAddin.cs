@@ -45,6 +45,8 @@ namespace PWDC
                                         null,
                                         "Example Vendor",
                                         null);
+
+            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(this.CurrentDomain_AssemblyResolve);
         }
 
         /// <summary>
@@ -61,8 +63,8 @@ namespace PWDC
             // null and leaves the request unresolved.
             if (args.Name.StartsWith("AirspaceFixer"))
             {
-                string strTempAssmbPath = Assembly.GetAssembly(typeof(clsPWAddin)).Location;
-                objExecutingAssemblies = Assembly.LoadFrom(args.Name);
+                string strTempAssmbPath = System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(clsPWAddin)).Location);
+                objExecutingAssemblies = Assembly.LoadFrom(System.IO.Path.Combine(strTempAssmbPath, new AssemblyName(args.Name).Name + ".dll"));
             }
 
             return objExecutingAssemblies;
