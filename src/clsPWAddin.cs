@@ -57,17 +57,17 @@ namespace PWDC
         /// <returns></returns>
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            Assembly objExecutingAssemblies = null;
+            Assembly objAssembly = null;
 
             // Only AirspaceFixer requests are answered. For any other name the handler returns
             // null and leaves the request unresolved.
             if (args.Name.StartsWith("AirspaceFixer"))
             {
-                string strTempAssmbPath = System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(clsPWAddin)).Location);
-                objExecutingAssemblies = Assembly.LoadFrom(System.IO.Path.Combine(strTempAssmbPath, new AssemblyName(args.Name).Name + ".dll"));
+                string strAssemblyFolder = System.IO.Path.GetDirectoryName(Assembly.GetAssembly(typeof(clsPWAddin)).Location);
+                objAssembly = Assembly.LoadFrom(System.IO.Path.Combine(strAssemblyFolder, new AssemblyName(args.Name).Name + ".dll"));
             }
 
-            return objExecutingAssemblies;
+            return objAssembly;
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace PWDC
         /// </summary>
         protected override string OnStartApplication(PACTwareEnumUserinterfaceType typ, string typinfo)
         {
-            string strRefrence = "";
+            string strReference = "";
 
             try
             {
@@ -248,9 +248,9 @@ namespace PWDC
                         // ... dies muss wohl sein, da das Register, welches bei den anderen aufgerufen wird hier nicht angezeigt wird...
                         // Deshalb sollte hier eine komplett leeren Dialog angezeigt werden
 
-                        strRefrence = PWUtil5.clsGuid.GetGuid(false);
+                        strReference = PWUtil5.clsGuid.GetGuid(false);
 
-                        this.UIKernel.BeginShowModalWindow(strRefrence, this.UIKernel,
+                        this.UIKernel.BeginShowModalWindow(strReference, this.UIKernel,
                                                            PACTwareEnumUserinterfaceType.Addin,
                                                            "",
                                                           null,
@@ -267,7 +267,7 @@ namespace PWDC
                 PWUtil5.PWDebug.ShowException(ex);
             }
 
-            return (strRefrence);
+            return (strReference);
         }
 
         #region IAddinTopologyExtension
