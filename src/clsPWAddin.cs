@@ -129,7 +129,6 @@ namespace PWDC
                         // The built document turns off the status bar, the menu bar and the
                         // communication, file and standard toolbars, opens parameter windows
                         // maximized and sets the language from the add-in configuration.
-                        strParameter = "";
                         strParameter = strParameter + "<?xml version=\"1.0\"?>" + System.Environment.NewLine;
                         strParameter = strParameter + "<PACTware xmlns=\"x-schema:PACTwareProgramParameterSchema.xml\">" + System.Environment.NewLine;
                         strParameter = strParameter + "<Parameters>" + System.Environment.NewLine;
@@ -148,13 +147,11 @@ namespace PWDC
                         strParameter = strParameter + "</Parameters>" + System.Environment.NewLine;
                         strParameter = strParameter + "</PACTware>" + System.Environment.NewLine;
 
-                        IPACTwareProgramParameter objProgramParameter = this.UIKernel.ProgramParameter;
-
                         System.IAsyncResult objResult;
 
                         // The parameter document is applied first, so the host's bars are hidden
                         // and its language is set before the add-in window is shown.
-                        objResult = objProgramParameter.BeginSetParameter(System.Guid.Empty.ToString(), strParameter, null, null);
+                        objResult = this.UIKernel.ProgramParameter.BeginSetParameter(System.Guid.Empty.ToString(), strParameter, null, null);
 
                         // EndSetParameter is only called when BeginSetParameter returned a result
                         // object. A null result skips the wait.
@@ -163,15 +160,13 @@ namespace PWDC
                             this.UIKernel.ProgramParameter.EndSetParameter(objResult);
                         }
 
-                        PWID.Interfaces.IPACTwareUIKernel objUIKernel = this.UIKernel;
-
                         // An empty typinfo makes GetUserInterfaceControlName pick DialogWindow for
                         // the sandbox window.
-                        objResult = objUIKernel.BeginShowWindow(System.Guid.Empty.ToString(), this,
-                                                                PWID.Enumerations.PACTwareEnumUserinterfaceType.AddinWindow,
-                                                                "",
-                                                                null,
-                                                                null);
+                        objResult = this.UIKernel.BeginShowWindow(System.Guid.Empty.ToString(), this,
+                                                                  PWID.Enumerations.PACTwareEnumUserinterfaceType.AddinWindow,
+                                                                  "",
+                                                                  null,
+                                                                  null);
 
                         if (objResult != null)
                         {
