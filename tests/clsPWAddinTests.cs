@@ -10,14 +10,14 @@ using Xunit;
 namespace PWDC.Tests
 {
     /// <summary>
-    /// One test a job of the add-in, each through clsPWAddin as the host stand-in joins it
+    /// Tests of the add-in, each through clsPWAddin as the host stand-in joins it
     /// </summary>
-    public class clsJobTests : IDisposable
+    public class clsPWAddinTests : IDisposable
     {
         private string m_Folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private clsPWHost m_Host;
 
-        public clsJobTests()
+        public clsPWAddinTests()
         {
             Directory.CreateDirectory(this.m_Folder);
             this.m_Host = new clsPWHost(this.m_Folder, 0x0407);
